@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Sage.CRE300.AccountingUI.CustomControls;
 using Sage.CRE300.AccountingUI.Interfaces;
-using Sage.CRE300.MvvmInfrastructure;
 using Sage.CRE300.SetupInfrastructure.Properties;
 using Sage.CRE300.SetupInfrastructure.Setup.ViewModel;
 using Telerik.Windows.Controls;
