@@ -154,11 +154,11 @@ public partial class SetupQuickAddWindow : SetupWindowBase, ISetupViewModelView
 
         if (this._endTaskNotifier != null)
         {
-            // If the notifier refuses, the close is cancelled, yet the view model below is still
-            // disposed, so a window kept open here holds a disposed view model.
+            // If the notifier refuses, the close is cancelled and the view model is kept.
             if (this._endTaskNotifier.BeforeEndTask() == false)
             {
                 e.Cancel = true;
+                return;
             }
             else
             {
@@ -215,13 +215,9 @@ public partial class SetupQuickAddWindow : SetupWindowBase, ISetupViewModelView
         }
     }
 
-    /// <summary>
-    /// The DataContext is the SetupViewModel, so this cast gives null unless the context is a
-    /// SetupContentViewModel, and then nothing is reset.
-    /// </summary>
     private void OnGotFocus(object sender, RoutedEventArgs e)
     {
-        (this.DataContext as SetupContentViewModel)?.SetupViewModel.ResetSetupButtons();
+        this._viewModel.ResetSetupButtons();
     }
 
     /// <summary>
@@ -283,9 +279,7 @@ public partial class SetupQuickAddWindow : SetupWindowBase, ISetupViewModelView
     /// <param name="e">Event arguments</param>
     private void OnHelpClick(object sender, RoutedEventArgs e)
     {
-        // This is a hard cast, so a view model that does not implement ISetupPageViewModel throws
-        // here instead of reaching the null check.
-        ISetupPageViewModel setupPageViewModel = (ISetupPageViewModel)this._viewModel;
+        ISetupPageViewModel setupPageViewModel = this._viewModel as ISetupPageViewModel;
         if (setupPageViewModel == null)
         {
             return;

@@ -83,6 +83,7 @@ namespace Sage.CRE300.SetupInfrastructure.Setup
         }
         public void CloseWindow(bool dialogResult)
         {
+            this.Close();
         }
 
         private async void OnWindowLoaded(object sender, RoutedEventArgs e)
@@ -178,11 +179,12 @@ namespace Sage.CRE300.SetupInfrastructure.Setup
             // Notify the controlling app
             if (_endTaskNotifier != null)
             {
-                // False from BeforeEndTask keeps the window open. EndTask runs only once the host
-                // agrees.
+                // False from BeforeEndTask keeps the window open and the view model undisposed.
+                // EndTask runs only once the host agrees.
                 if (!_endTaskNotifier.BeforeEndTask())
                 {
                     e.Cancel = true;
+                    return;
                 }
                 else
                 {

@@ -50,6 +50,7 @@ namespace Sage.CRE300.SetupInfrastructure.Setup
 
         public void CloseWindow(bool dialogResult)
         {
+            this.Close();
         }
 
         /// <summary>
@@ -160,11 +161,12 @@ namespace Sage.CRE300.SetupInfrastructure.Setup
             // Notify the controlling app
             if (_endTaskNotifier != null)
             {
-                // False from BeforeEndTask keeps the window open. EndTask runs only after the host
-                // agrees.
+                // False from BeforeEndTask keeps the window open and the view model undisposed.
+                // EndTask runs only after the host agrees.
                 if (!_endTaskNotifier.BeforeEndTask())
                 {
                     e.Cancel = true;
+                    return;
                 }
                 else
                 {

@@ -72,6 +72,7 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.ViewModel
             // The first entry in the dictionary's enumeration order becomes the default fetch used
             // by FetchListAsync.
             this.fetchListAsync = fetchmethod.First().Value;
+            this.viewValues = fetchmethod.Keys.ToList();
             this.selectItemAsync = selectmethod;
 
             this.readOnlyValue = readonlypath;
@@ -148,7 +149,7 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.ViewModel
         }
 
         /// <summary>
-        /// Nothing in this class assigns this list, so it reads null unless it is set elsewhere.
+        /// The names of the fetch methods' views; null for a single fetch method.
         /// </summary>
         public IList<string> ViewValues => viewValues;
 

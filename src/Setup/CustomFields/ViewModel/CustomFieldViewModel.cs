@@ -386,10 +386,10 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.CustomFields.ViewModel
                 {
                     if (valueToSet.Contains("."))
                     {
-                        // There is a decimal place in the string, place it in the correct place
-                        int pointRequired = inputValue.Length - this.DecimalPlaces;
-                        // The point is placed by count, not by where it was typed: "12.5" with 2
-                        // decimals becomes "125" and then "1.25".
+                        // There is a decimal place in the string, place it where it was typed: "12.5"
+                        // becomes "125", then "12.5" again by the one digit typed after the point.
+                        int typedDecimals = Regex.Replace(valueToSet.Substring(valueToSet.IndexOf('.') + 1), @"\D", string.Empty).Length;
+                        int pointRequired = inputValue.Length - typedDecimals;
                         inputValue = string.Format(CultureInfo.InvariantCulture, "{0}.{1}", inputValue.Substring(0, pointRequired), inputValue.Substring(pointRequired));
                     }
                     else
