@@ -11,6 +11,11 @@ namespace Sage.STO.ApplicationAccessor
     {
         public static bool IsApplicationInstalled(string abbr)
         {
+            if (abbr == null)
+            {
+                throw new ArgumentNullException("abbr");
+            }
+
             return InstalledEntries("SETUP_INSTALLED_APPLICATIONS").Contains(abbr, StringComparer.OrdinalIgnoreCase);
         }
 
