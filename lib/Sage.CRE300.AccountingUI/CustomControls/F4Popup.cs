@@ -62,7 +62,7 @@ namespace Sage.CRE300.AccountingUI.CustomControls
             base.OnLostKeyboardFocus(e);
             if (this.Text != this.committedText)
             {
-                this.Select(this.Text);
+                this.RaiseItemSelected(this.Text);
             }
         }
 
@@ -84,11 +84,11 @@ namespace Sage.CRE300.AccountingUI.CustomControls
             if (popup.ShowDialog() == true)
             {
                 this.Text = popup.SelectedKey;
-                this.Select(popup.SelectedKey);
+                this.RaiseItemSelected(popup.SelectedKey);
             }
         }
 
-        private void Select(string value)
+        private void RaiseItemSelected(string value)
         {
             this.committedText = value;
             this.ItemSelected?.Invoke(this, new F4PopupItemSelectedEventArgs(value));
