@@ -46,7 +46,7 @@ namespace SetupExample
 
         public override bool IsDirty => this.isDirty;
 
-        public bool IsSearchReadOnly => false;
+        public bool IsSearchReadOnly { get; set; }
 
         public string VendorId
         {
