@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Sage.CRE300.AccountingCore.Entities.CustomFields;
 using Sage.CRE300.SetupInfrastructure.Setup.CustomFields.ViewModel;
 using Xunit;
@@ -81,6 +82,7 @@ namespace Sage.CRE300.SetupInfrastructure.Tests
         [InlineData("-12.5", -12.5, "-12.50")]
         [InlineData("1.234", 1.23, "1.23")]
         [InlineData("7", 7.0, "7.00")]
+        [InlineData(".5", 0.5, ".50")]
         public void Numeric_PlacesThePointWhereItWasTyped(string entry, double expected, string shown)
         {
             var data = Numeric(0.0);
@@ -91,6 +93,31 @@ namespace Sage.CRE300.SetupInfrastructure.Tests
             Assert.Null(field["FormattedNumericValue"]);
             Assert.Equal(expected, (double)data.CurrentValue, 6);
             Assert.Equal(shown, field.FormattedNumericValue);
+        }
+
+        [Fact]
+        public void Numeric_ReadsItsOwnTextUnderACommaDecimalCulture()
+        {
+            CultureInfo previous = CultureInfo.CurrentCulture;
+            var commaCulture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            commaCulture.NumberFormat.NumberDecimalSeparator = ",";
+            commaCulture.NumberFormat.NumberGroupSeparator = ".";
+            CultureInfo.CurrentCulture = commaCulture;
+            try
+            {
+                var data = Numeric(1234.5);
+                var field = new CustomFieldViewModel(data);
+                Assert.Equal("1,234.50", field.FormattedNumericValue);
+
+                field.FormattedNumericValue = "12.5";
+
+                Assert.Equal(12.5, (double)data.CurrentValue, 6);
+                Assert.Equal("12.50", field.FormattedNumericValue);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = previous;
+            }
         }
 
         [Theory]

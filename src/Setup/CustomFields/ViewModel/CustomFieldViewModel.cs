@@ -336,7 +336,7 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.CustomFields.ViewModel
                 }
 
                 double dblValue;
-                if (!double.TryParse(this._stringValue, out dblValue))
+                if (!double.TryParse(this._stringValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out dblValue))
                 {
                     dblValue = 0;
                 }
@@ -401,7 +401,7 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.CustomFields.ViewModel
 
                 // Need to ensure the value can be parsed before proceeding
                 double dblValue;
-                if (!double.TryParse(inputValue, out dblValue))
+                if (!double.TryParse(inputValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out dblValue))
                 {
                     string errorMessage = string.Format(CultureInfo.InvariantCulture, Resources.IDS_NUMERICVALIDATION_FAILED, this.Description, this.NumberOfDigits);
                     this.SetError("FormattedNumericValue", errorMessage);
