@@ -126,12 +126,22 @@ public partial class SetupQuickAddWindow : SetupWindowBase, ISetupViewModelView
         timer.Tick += (_, __) => timer.Stop();
         timer.Start();
 
-        await this._viewModel.InitializeViewModelAsync();
+        try
+        {
+            await this._viewModel.InitializeViewModelAsync();
 
-        this.DataContext = this._viewModel;
-        this.Window.SetCurrentValue(CursorProperty, null);
+            this.DataContext = this._viewModel;
+        }
+        catch (Exception ex)
+        {
+            this.HandleException(ex, ex.Message);
+        }
+        finally
+        {
+            this.Window.SetCurrentValue(CursorProperty, null);
 
-        timer.Stop();
+            timer.Stop();
+        }
     }
 
     private void OnWindowClosing(object sender, CancelEventArgs e)

@@ -106,18 +106,27 @@ namespace Sage.CRE300.SetupInfrastructure.Setup
             timer.Tick += (_, __) => { timer.Stop(); InitialLoadWait.Visibility = Visibility.Visible; };
             timer.Start();
 
-            await _viewModel.InitializeViewModelAsync();
-            
-            // This is set only after initialization, so bindings first see a loaded view model. It
-            // also generates the rows whose Loaded events call InitializeControls.
-            DataContext = _viewModel;
+            try
+            {
+                await _viewModel.InitializeViewModelAsync();
 
-            Window.SetCurrentValue(CursorProperty, null);
+                // This is set only after initialization, so bindings first see a loaded view model.
+                // It also generates the rows whose Loaded events call InitializeControls.
+                DataContext = _viewModel;
+            }
+            catch (Exception ex)
+            {
+                HandleException(ex, ex.Message);
+            }
+            finally
+            {
+                Window.SetCurrentValue(CursorProperty, null);
 
-            // Stopping the timer cancels a notice not yet shown. Collapsing hides one already
-            // visible.
-            timer.Stop();
-            InitialLoadWait.Visibility = Visibility.Collapsed;
+                // Stopping the timer cancels a notice not yet shown. Collapsing hides one already
+                // visible.
+                timer.Stop();
+                InitialLoadWait.Visibility = Visibility.Collapsed;
+            }
 
         }
 

@@ -90,16 +90,25 @@ namespace Sage.CRE300.SetupInfrastructure.Setup
             timer.Tick += (_, __) => { timer.Stop(); InitialLoadWait.Visibility = Visibility.Visible; };
             timer.Start();
             
-            await _viewModel.InitializeViewModelAsync();
-            
-            // This is set only after initialization. It generates the rows whose Loaded events
-            // call InitializeControls.
-            DataContext = _viewModel;
+            try
+            {
+                await _viewModel.InitializeViewModelAsync();
 
-            Window.SetCurrentValue(CursorProperty, null);
-            // Stopping the timer cancels a pending notice. Collapsing hides one already shown.
-            timer.Stop();
-            InitialLoadWait.Visibility = Visibility.Collapsed;
+                // This is set only after initialization. It generates the rows whose Loaded events
+                // call InitializeControls.
+                DataContext = _viewModel;
+            }
+            catch (Exception ex)
+            {
+                HandleException(ex, ex.Message);
+            }
+            finally
+            {
+                Window.SetCurrentValue(CursorProperty, null);
+                // Stopping the timer cancels a pending notice. Collapsing hides one already shown.
+                timer.Stop();
+                InitialLoadWait.Visibility = Visibility.Collapsed;
+            }
 
         }
 

@@ -31,7 +31,7 @@ namespace Sage.CRE300.SetupInfrastructure.Setup
 
         public void ShowError(string title, string message)
         {
-            MessageBox.Show(this, message, title, MessageBoxButton.OK, MessageBoxImage.Warning);
+            MessageBox.Show(this, message, title, MessageBoxButton.OK, MessageBoxImage.Error);
         }
 
         /// <summary>
