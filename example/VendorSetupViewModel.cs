@@ -19,9 +19,9 @@ namespace SetupExample
     {
         private readonly Dictionary<string, Tuple<string, List<CustomFieldData>>> vendors = new Dictionary<string, Tuple<string, List<CustomFieldData>>>
         {
-            { "ACME", Tuple.Create("Acme Supply", Fields("Net 30", 2500.0, new DateTime(2024, 5, 1), "(555)123-4567", (short)1, true)) },
-            { "BOLT", Tuple.Create("Bolt Electric", Fields("Net 15", 0.0, null, null, (short)2, false)) },
-            { "CRANE", Tuple.Create("Crane Rentals", Fields("Due on receipt", 12000.5, new DateTime(2025, 1, 15), "555-987-6543", (short)3, true)) }
+            { "ACME", Tuple.Create("Acme Supply", Fields("Net 30", 2500.0, new DateTime(2024, 5, 1), "(555)123-4567", 1, true)) },
+            { "BOLT", Tuple.Create("Bolt Electric", Fields("Net 15", 0.0, null, null, 2, false)) },
+            { "CRANE", Tuple.Create("Crane Rentals", Fields("Due on receipt", 12000.5, new DateTime(2025, 1, 15), "555-987-6543", 3, true)) }
         };
 
         private readonly CustomFieldsPageViewModel page = new CustomFieldsPageViewModel();

@@ -247,7 +247,7 @@ public partial class SetupQuickAddWindow : SetupWindowBase, ISetupViewModelView
     /// <param name="e">Event arguments</param>
     private void OnAttachmentsClick(object sender, RoutedEventArgs e)
     {
-        var contentViewModel = this._viewModel.ContentViewModel as SetupContentViewModel;
+        var contentViewModel = this._viewModel.ContentViewModel;
         if (contentViewModel == null)
         {
             return;

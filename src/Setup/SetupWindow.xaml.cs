@@ -29,7 +29,7 @@ namespace Sage.CRE300.SetupInfrastructure.Setup
             {
                 throw new ArgumentNullException("viewModel");
             }
-            (viewModel).View = (ISetupViewModelView)this;
+            viewModel.View = this;
             _endTaskNotifier = ietn;
             _viewModel = viewModel;
 

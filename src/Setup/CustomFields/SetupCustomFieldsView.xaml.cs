@@ -298,7 +298,7 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.CustomFields
 			uint result;
 			// Strips every non-digit, so "123-45-6789" parses as 123456789; empty, all-symbol or
 			// out-of-range input falls back to 0, which Convert shows as an empty string.
-			return (uint)(uint.TryParse(System.Text.RegularExpressions.Regex.Replace((value as string) ?? string.Empty, @"[\D]", string.Empty), out result) ? result : 0);
+			return uint.TryParse(System.Text.RegularExpressions.Regex.Replace((value as string) ?? string.Empty, @"[\D]", string.Empty), out result) ? result : 0;
 		}
 	}
 
