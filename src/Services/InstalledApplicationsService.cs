@@ -33,10 +33,9 @@ namespace Sage.CRE300.SetupInfrastructure.Services
         /// </summary>
         public bool IsInterfaceActive(string abbr1, string abbr2)
         {
-            var cls = new AppInterfaceServices();
-            // Only the returned flag is used; the interface info written to intf is discarded.
-            IAppInterface intf = null; //out retArg
-            return cls.GetActiveInterfaceInfo(abbr1, abbr2, out intf);
+            var appInterfaceServices = new AppInterfaceServices();
+            // Only the returned flag is used; the interface info it hands out is discarded.
+            return appInterfaceServices.GetActiveInterfaceInfo(abbr1, abbr2, out _);
         }
 
         public async Task<bool> IsInterfaceActiveAsync(string abbr1, string abbr2)

@@ -39,7 +39,6 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.CustomFields
 			}
 
 			string datetimeString =  args.TextToParse.ToLower(CultureInfo.CurrentCulture);
-			DateTime? result = null;
 
 			// Month-day text carries no year, so the current year is appended; "0315" in a given
 			// year becomes "0315" followed by that year before parsing. Longer text is assumed to
@@ -50,7 +49,7 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.CustomFields
 				datetimeString += DateTime.Today.Year;
 			}
 
-			result = DateParser.Parse(datetimeString);
+			DateTime? result = DateParser.Parse(datetimeString);
 			// DateParser signals an unparseable string with DateTime.MinValue; returning here
 			// leaves IsParsingSuccessful false, so the control treats the text as invalid.
 			if (result == DateTime.MinValue)

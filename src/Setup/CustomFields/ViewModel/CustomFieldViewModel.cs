@@ -869,11 +869,8 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.CustomFields.ViewModel
                     break;
 
                 case "X_CHECKBOX":
-                    string boolStringBefore = (this._originalValue as bool? ?? false) ? "Checked" : "Not Checked";
-                    string boolSringAfter = this.BoolValue ? "Checked" : "Not Checked";
-
-                    valueBefore = boolStringBefore;
-                    valueAfter = boolSringAfter;
+                    valueBefore = (this._originalValue as bool? ?? false) ? "Checked" : "Not Checked";
+                    valueAfter = this.BoolValue ? "Checked" : "Not Checked";
 
                     break;
 
@@ -933,8 +930,7 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.CustomFields.ViewModel
                     // Shown as 000-00-0000 with leading zeros kept, so 12345678 becomes
                     // "012-34-5678".
                     valueBefore = socialSecurityNumberBefore.ToString(@"000-00-0000", CultureInfo.InvariantCulture);
-                    socialSecurityNumberBefore = this.UIntValue;
-                    valueAfter = socialSecurityNumberBefore.ToString(@"000-00-0000", CultureInfo.InvariantCulture);
+                    valueAfter = this.UIntValue.ToString(@"000-00-0000", CultureInfo.InvariantCulture);
 
                     break;
 
