@@ -936,7 +936,7 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.CustomFields.ViewModel
 
                 case "X_TIME":
                     TimeSpan timeSpan;
-                    int baseDays;
+                    int hours;
 
                     if (!this.ElapsedTime)
                     {
@@ -953,14 +953,14 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.CustomFields.ViewModel
 
                     // Days are folded into hours, the same way FormattedTimeSpanValue does, so
                     // both sides of the audit text match.
-                    baseDays = (timeSpan.Days * 24) + timeSpan.Hours;
+                    hours = (timeSpan.Days * 24) + timeSpan.Hours;
                     if (this.TimeEntryFormat == 1)
                     {
-                        valueBefore = string.Format(CultureInfo.InvariantCulture, "{0:00}:{1:00}", baseDays, timeSpan.Minutes);
+                        valueBefore = string.Format(CultureInfo.InvariantCulture, "{0:00}:{1:00}", hours, timeSpan.Minutes);
                     }
                     else
                     {
-                        valueBefore = string.Format(CultureInfo.InvariantCulture, "{0:00}:{1:00}:{2:00}", baseDays, timeSpan.Minutes, timeSpan.Seconds);
+                        valueBefore = string.Format(CultureInfo.InvariantCulture, "{0:00}:{1:00}:{2:00}", hours, timeSpan.Minutes, timeSpan.Seconds);
                     }
 
                     valueAfter = this.FormattedTimeSpanValue;
