@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
+using Sage.Business.CRE;
 using Sage.CRE300.AccountingCore;
 using Sage.CRE300.AccountingCore.Entities.CustomFields;
 using Sage.CRE300.MvvmInfrastructure.ViewModels;
@@ -65,18 +66,18 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.CustomFields.ViewModel
                     break;
 
                 case "X_DATE":
-                    // Date width picks the display format: 5 gives 2, 7 gives 3 and 10 gives 1;
-                    // any other width leaves DateFormat at 0.
+                    // Date width picks the display format: 5 gives month-day, 7 month-year and 10
+                    // month-day-year; any other width leaves DateFormat at 0.
                     switch (data.DefaultWidth)
                     {
                         case 5:
-                            this.DateFormat = 2;
+                            this.DateFormat = (int)Sage.Business.CRE.DateFormat.MonthDay;
                             break;
                         case 7:
-                            this.DateFormat = 3;
+                            this.DateFormat = (int)Sage.Business.CRE.DateFormat.MonthYear;
                             break;
                         case 10:
-                            this.DateFormat = 1;
+                            this.DateFormat = (int)Sage.Business.CRE.DateFormat.MonthDayYear;
                             break;
                     }
 
@@ -118,18 +119,18 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.CustomFields.ViewModel
 
                 case "X_PHONE":
                     this.Type = CustomFieldType.PhoneNumber;
-                    // Phone width 8 gives format 1, 12 gives 2 and 15 gives 3; StringValue only
-                    // reformats input for format 2.
+                    // Phone width 8 gives the seven-digit format, 12 the ten-digit one with dashes and
+                    // 15 the one with parentheses; StringValue only reformats input for the dashes.
                     switch (data.DefaultWidth)
                     {
                         case 8:
-                            this.PhoneEntryFormat = 1;
+                            this.PhoneEntryFormat = (int)PhoneFormat.SevenDigtDash;
                             break;
                         case 12:
-                            this.PhoneEntryFormat = 2;
+                            this.PhoneEntryFormat = (int)PhoneFormat.TenDigitDash;
                             break;
                         case 15:
-                            this.PhoneEntryFormat = 3;
+                            this.PhoneEntryFormat = (int)PhoneFormat.TenDigtParens;
                             break;
                     }
 
@@ -311,10 +312,10 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.CustomFields.ViewModel
                     }
 
                     this.ClearError("StringValue");
-                    if (this.Type == CustomFieldType.PhoneNumber && PhoneEntryFormat == 2)
+                    if (this.Type == CustomFieldType.PhoneNumber && PhoneEntryFormat == (int)PhoneFormat.TenDigitDash)
                     {
-                        // In phone format 2, "(555)123-4567" is rewritten as "555-123-4567" before
-                        // it is stored.
+                        // In the ten-digit format with dashes, "(555)123-4567" is rewritten as
+                        // "555-123-4567" before it is stored.
                         this._stringValue = Regex.Replace(this._stringValue, @"\((\d{3})\)(\d{3}-\d{4})", "$1-$2");
                     }
 
