@@ -13,7 +13,6 @@ using Sage.CRE300.SetupInfrastructure.Setup.ViewModel;
 using System.Windows.Interop;
 using Sage.Attachments;
 using System.Collections;
-using System.Resources;
 using System.Windows.Threading;
 
 /// <summary>

@@ -6,7 +6,6 @@ using System.Windows.Data;
 using System.Windows.Input;
 using Telerik.Windows.Controls;
 using Sage.Business.CRE;
-using Sage.CRE300.SetupInfrastructure.Properties;
 using Sage.Windows.Forms.AOF;
 using Sage.Windows.Forms.Controls;
 using Sage.CRE300.SetupInfrastructure.Setup.CustomFields.ViewModel;
