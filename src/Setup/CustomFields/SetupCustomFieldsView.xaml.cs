@@ -44,7 +44,7 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.CustomFields
 			// hold its own year already.
 			if ((context.DateFormat == (int) DateFormat.MonthDay) && (datetimeString.Length <= 4))
 			{
-				// Telerik is built off a static DateTime constant with year 1900. So we always must specify year explicilty. :(
+				// Telerik is built off a static DateTime constant with year 1900. So we always must specify year explicitly. :(
 				datetimeString += DateTime.Today.Year;
 			}
 
@@ -114,8 +114,8 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.CustomFields
 				return;
 			}
 
-			// not that we can't use ValidatesOnExceptions to do this because binding text contains unformatted value,
-			// and we need to uppdate control text while not changing the binding source
+			// note that we can't use ValidatesOnExceptions to do this because binding text contains unformatted value,
+			// and we need to update control text while not changing the binding source
 			var textBinding = textBox.GetBindingExpression(TextBox.TextProperty);
 			if (textBinding == null)
 			{
@@ -264,7 +264,7 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.CustomFields
 	}
 
 	/// <summary>
-	/// XAML converters used by the CRE application.
+	/// Shows a social security number as 000-00-0000 and reads typed text back as its digits.
 	/// </summary>
 	public class SocialConverter : IValueConverter
 	{

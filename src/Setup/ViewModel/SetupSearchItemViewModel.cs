@@ -18,7 +18,7 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.ViewModel
         /// <summary>
         /// Creates a new SetupSearchItemViewModel for a combobox.
         /// </summary>
-        /// <param name="binding">The setup set the combo box will set when selection changes.</param>
+        /// <param name="binding">The object the combo box will set when selection changes.</param>
         /// <param name="namepath">Display member path for the combo box.</param>
         /// <param name="valuepath">Backing data value for the combo box selection.</param>
         /// <param name="fetchmethod">Methods that fetch the options for the combo box upon opening it.</param>
@@ -81,7 +81,7 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.ViewModel
         /// <summary>
         /// Creates a new SetupSearchItemViewModel for a single result.
         /// </summary>
-        /// <param name="binding">The setup set the combo box will set when selection changes.</param>
+        /// <param name="binding">The object the combo box will set when selection changes.</param>
         /// <param name="namepath">Display member path for the combo box.</param>
         /// <param name="valuepath">Backing data value for the combo box selection.</param>
         /// <param name="validpath">Is the input valid.</param>

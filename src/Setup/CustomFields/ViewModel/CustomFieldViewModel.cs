@@ -1037,7 +1037,7 @@ namespace Sage.CRE300.SetupInfrastructure.Setup.CustomFields.ViewModel
         }
 
         /// <summary>
-        /// Assigns the double value back on to the custom field input, converting to the include underlying type
+        /// Assigns the double value back on to the custom field input, converting it to the type of the value already stored
         /// </summary>
         /// <param name="value">The value to assign</param>
         private void SetNumericValueFromDouble(double value)
