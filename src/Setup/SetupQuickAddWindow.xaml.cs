@@ -259,16 +259,16 @@ public partial class SetupQuickAddWindow : SetupWindowBase, ISetupViewModelView
             // The links are copied into a new list for the dialog; the record is given that list
             // and the notes only when the dialog reports a change, so a cancelled edit leaves them
             // untouched.
-            ArrayList arrayList = new ArrayList();
+            ArrayList links = new ArrayList();
             if (contentViewModel.SetupViewModel.Links != null)
             {
                 foreach (object item in contentViewModel.SetupViewModel.Links)
                 {
-                    arrayList.Add(item);
+                    links.Add(item);
                 }
             }
 
-            attachmentsDialog.Links = arrayList;
+            attachmentsDialog.Links = links;
             // The dialog is given this window's native handle as its owner.
             WindowInteropHelper windowHelper = new WindowInteropHelper(this);
             attachmentsDialog.LaunchAttachmentsDialog(windowHelper.Handle, contentViewModel.Name);
@@ -276,7 +276,7 @@ public partial class SetupQuickAddWindow : SetupWindowBase, ISetupViewModelView
             if (attachmentsDialog.HasNotesOrFileLinksChanged)
             {
                 contentViewModel.SetupViewModel.Notes = attachmentsDialog.Notes;
-                contentViewModel.SetupViewModel.Links = arrayList;
+                contentViewModel.SetupViewModel.Links = links;
             }
         }
     }
